@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BackScript : MonoBehaviour {
+
+	public void back(){
+		Application.LoadLevel("Menu");
+	}
+}

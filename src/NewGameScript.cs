@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NewGameScript : MonoBehaviour {
+
+	public void newGame(){
+		Application.LoadLevel("GalaxyMap");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuittingScript : MonoBehaviour {
+
+	public void quit(){
+		Application.Quit();
+	}
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SettingsScript : MonoBehaviour {
+  
+	public void settings(){
+		Application.LoadLevel("Settings");
+	}
+}
