@@ -1,5 +1,4 @@
 using UnityEngine;
-using XInputDotNetPure;
 using Galrazo.EventSystem.Towers;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Galrazo.EventSystem;
 using Galrazo.Physics;
-using XInputDotNetPure;
 
 /// <summary>
 /// Moves the player relative to the camera on a curved surface, using custom gravity and legacy

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Galrazo.EventSystem;
-using Galrazo.EventSystem.Base;
 
 public class TakeOff : MonoBehaviour 
 {

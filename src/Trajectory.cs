@@ -158,6 +158,12 @@ public class Trajectory : MonoBehaviour {
 						}
 				}
 
+				// The line runs through every segment; after a hit the rest sit on the hit point.
+				sightLine.SetVertexCount(segmentCount);
+				for (int i = 0; i < segmentCount; i++) {
+						sightLine.SetPosition(i, segments[i]);
+				}
+
 				return true;
 		}
 }

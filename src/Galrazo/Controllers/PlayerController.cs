@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using PathologicalGames;
-using Galrazo.AI;
 using Galrazo.EventSystem;
 using Galrazo.EventSystem.Combat;
 using Galrazo.EventSystem.Combat.Attacks;

@@ -26,7 +26,7 @@ namespace Galrazo.Critters
 				// the timer is kept, so it tries again next frame.
 				Vector3 point = Random.onUnitSphere * planetRadius;
 				RaycastHit hit;
-				if (Physics.Raycast(point, -PhysicsHelper.GetGravityUp(point), out hit))
+				if (UnityEngine.Physics.Raycast(point, -PhysicsHelper.GetGravityUp(point), out hit))
 				{
 					// The critter appears one unit above the hit point, along gravity up.
 					PoolManager.Pools["Critters"].Spawn(critterPrefabs[Random.Range(0, critterPrefabs.Count)], hit.point + PhysicsHelper.GetGravityUp(point), Quaternion.identity);

@@ -17,7 +17,7 @@ namespace Galrazo.Enemies
 		void Start()
 		{
 			// Enemies pass through the field's layer.
-			Physics.IgnoreLayerCollision (LayerMask.NameToLayer ("Enemy"), gameObject.layer);
+			UnityEngine.Physics.IgnoreLayerCollision (LayerMask.NameToLayer ("Enemy"), gameObject.layer);
 			health = gameObject.GetComponent<Health>();
 		}
 		

@@ -57,7 +57,7 @@ namespace Galrazo.EventSystem {
 			InputManager.Start();
 			
 			// Bullets never collide with each other. Both "Bullet" layer names must exist.
-			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Bullet"), LayerMask.NameToLayer("Bullet"));
+			UnityEngine.Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Bullet"), LayerMask.NameToLayer("Bullet"));
 		}
 
 		public void Update ()

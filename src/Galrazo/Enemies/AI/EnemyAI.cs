@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Galrazo.Utility;
-using Galrazo.Unity.Utility;
 using Galrazo.EventSystem;
 using Galrazo.EventSystem.Combat;
 
@@ -189,7 +188,7 @@ namespace Galrazo.Enemies.AI
 
 		internal GameObject FindTarget()
 		{
-			IEnumerable<Collider> contacts = Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isThreat(((Component)t).tag));
+			IEnumerable<Collider> contacts = UnityEngine.Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isThreat(((Component)t).tag));
 			GameObject close = null;
 			foreach (Collider collider in contacts)
 			{
@@ -209,7 +208,7 @@ namespace Galrazo.Enemies.AI
 		{
 			// Excludes this enemy itself and its own child colliders so it never picks itself as
 			// the nearest friendly.
-			IEnumerable<Collider> contacts = Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isFriendly(((Component)t).tag) && !((Component)t).transform.Equals(transform) && !Helpers.isChild(((Component)t).transform, transform));
+			IEnumerable<Collider> contacts = UnityEngine.Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isFriendly(((Component)t).tag) && !((Component)t).transform.Equals(transform) && !Helpers.isChild(((Component)t).transform, transform));
 			GameObject close = null;
 			foreach (Collider collider in contacts)
 			{

@@ -200,7 +200,7 @@ namespace Galrazo.EventSystem.Managers {
             RaycastHit terrain;
             // Casts from one unit above the point, down along the local gravity, so that it works
             // anywhere on the planet.
-            if(Physics.Raycast(position+gravityUp, -gravityUp, out terrain)){
+            if(UnityEngine.Physics.Raycast(position+gravityUp, -gravityUp, out terrain)){
                 return (terrain.collider.gameObject.layer == LayerMask.NameToLayer("Terrain"));		
             }
             return false;

@@ -11,7 +11,7 @@ namespace Galrazo.Enemies.AI.Behavior
     /// </summary>
     public class BetrayalBehavior : IAIBehavior
     {
-        private const AIClass aiClass = AIClass.Scav;
+        private const AIClass aiClass = AIClass.Betrayer;
         private EnemyAI aiCore;
         private GameObject target;
         private float timeSinceRefresh;

@@ -15,7 +15,7 @@ namespace Galrazo.EventSystem.Combat.Attacks
             Ray ray = new Ray(player.position + player.up, player.forward);
             RaycastHit hit;
 
-            if (Physics.Raycast(ray, out hit, range) && hit.transform.tag == "TowerBase")
+            if (UnityEngine.Physics.Raycast(ray, out hit, range) && hit.transform.tag == "TowerBase")
             {
                 // Heals 10 per use.
                 hit.transform.GetComponent<Health>().CurrentHealth += 10;

@@ -16,7 +16,7 @@ namespace Galrazo.EventSystem.Combat.Attacks
             {
                 Collider[] Targets;
 
-                Targets = Physics.OverlapSphere(this.transform.position, range);
+                Targets = UnityEngine.Physics.OverlapSphere(this.transform.position, range);
                 foreach (Collider element in Targets)
                 {
                     if (element.tag == "Enemy")

@@ -16,7 +16,7 @@ namespace Galrazo.EventSystem.Combat.Attacks
             reference = player;
             Collider[] Targets;
 
-            Targets = Physics.OverlapSphere(player.position, range);
+            Targets = UnityEngine.Physics.OverlapSphere(player.position, range);
             foreach (Collider element in Targets)
             {
                 Vector3 directionVector = element.transform.position - player.position;

@@ -21,7 +21,7 @@ namespace Galrazo.EventSystem.Combat.Attacks
             Ray ray = new Ray(player.position + player.up, player.forward);
             RaycastHit hit;
 
-            if (Physics.Raycast(ray, out hit, range) && hit.transform.tag == "TowerBase")
+            if (UnityEngine.Physics.Raycast(ray, out hit, range) && hit.transform.tag == "TowerBase")
             {
                 cost = hit.transform.GetComponent<TowerBase>().Cost;
             }
