@@ -227,7 +227,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool _enabled = true;
-		internal bool awoken, started;
+		[NonSerialized] internal bool awoken, started;
 		public bool enabled
 		{
 			get { return _enabled; }
@@ -508,7 +508,10 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(All | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || f.Name.Contains("k__BackingField")) continue;
+					if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) continue;
+					// The engine's own components keep their settings in private fields, all of which Unity serializes.
+					if (t.Assembly == typeof(Object).Assembly && t != typeof(Component) && t != typeof(Transform)) { yield return f; continue; }
+					if (f.Name.Contains("k__BackingField")) continue;
 					if (f.IsPublic || f.GetCustomAttributes(true).Any(a => a is SerializeField || a.GetType().Name == "SaveAttribute" || a.GetType().Name == "SerializeAttribute"))
 						yield return f;
 				}

@@ -4,7 +4,6 @@
 // collision and trigger enter/stay/exit messages to both sides.
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -132,10 +131,11 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        Vector3 v, w, forces, movePosition;
-        Quaternion moveRotation;
-        bool hasMovePosition, hasMoveRotation;
-        internal Vector3 stepVelocity;
+        // Motion state is not serialized, so a clone starts at rest.
+        [NonSerialized] Vector3 v, w, forces, movePosition;
+        [NonSerialized] Quaternion moveRotation;
+        [NonSerialized] bool hasMovePosition, hasMoveRotation;
+        [NonSerialized] internal Vector3 stepVelocity;
 
         public Vector3 velocity { get { return v; } set { v = value; } }
         public Vector3 angularVelocity { get { return w; } set { w = value; } }
@@ -643,7 +643,7 @@ namespace UnityEngine
             Rigidbody mine = self.attachedRigidbody, theirs = other != null ? other.attachedRigidbody : null;
             Vector3 vm = mine != null ? mine.stepVelocity : Vector3.zero, vo = theirs != null ? theirs.stepVelocity : Vector3.zero;
             ContactPoint contact = new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other };
-            return new Collision { collider = other, rigidbody = theirs, contacts = new[] { contact }, relativeVelocity = vm - vo };
+            return new Collision { collider = other, rigidbody = theirs, contacts = new[] { contact }, relativeVelocity = vo - vm };
         }
 
         // To the collider's object and, if it differs, to its rigidbody's object; nothing for a destroyed side.
@@ -661,13 +661,13 @@ namespace UnityEngine
             public readonly Collider a, b;
             public Pair(Collider x, Collider y)
             {
-                bool swap = RuntimeHelpers.GetHashCode(x) > RuntimeHelpers.GetHashCode(y);
+                bool swap = x.GetInstanceID() > y.GetInstanceID();
                 a = swap ? y : x;
                 b = swap ? x : y;
             }
             public bool Equals(Pair o) { return ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b); }
             public override bool Equals(object o) { return o is Pair && Equals((Pair)o); }
-            public override int GetHashCode() { return RuntimeHelpers.GetHashCode(a) * 31 + RuntimeHelpers.GetHashCode(b); }
+            public override int GetHashCode() { return a.GetInstanceID() * 31 + b.GetInstanceID(); }
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Galrazo.EventSystem.Towers
 	public class TowerConfiguration : MonoBehaviour, ITowerConfiguration
 	{
 		private static readonly string[] slotNames = { "a", "b", "x", "y" };
+		[SerializeField]
 		private string[] slots = { "none", "none", "none", "none" };
 
 		void Awake()
@@ -17,7 +18,7 @@ namespace Galrazo.EventSystem.Towers
 			foreach (TowerConfiguration other in FindObjectsOfType<TowerConfiguration>())
 			{
 				if (other != this)
-					Destroy(other.gameObject);
+					DestroyImmediate(other.gameObject);
 			}
 			DontDestroyOnLoad(gameObject);
 		}
