@@ -52,7 +52,9 @@ namespace Galrazo.Example
 				typeof(MeshRenderer), typeof(SphereCollider), typeof(GravityAttractor), typeof(Atmosphere)));
 			Planet.tag = "Terrain";
 			Planet.layer = LayerMask.NameToLayer("Terrain");
-			Planet.GetComponent<SphereCollider>().radius = Radius;
+			// A unit sphere scaled to the planet's size, as PlayerController's inside-the-planet check expects.
+			Planet.GetComponent<SphereCollider>().radius = 0.5f;
+			Planet.transform.localScale = Vector3.one * 2 * Radius;
 			Planet.GetComponent<GravityAttractor>().gravity = -10f;
 			Planet.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Aubergine/Object/Scattering/SkyFromSpace")) { name = "Atmosphere" };
 			Atmosphere atmosphere = Planet.GetComponent<Atmosphere>();
