@@ -72,6 +72,7 @@ public class FadeInOut : MonoBehaviour {
 		// The fade out starts from clear after delayTime, because delayTimer was reset.
 		image.color = Color.clear;
 		this.name = name;
+		sceneStarting = false;
 		sceneEnding = true;
 	}
 }

@@ -105,6 +105,7 @@ public class ButtonManager : MonoBehaviour {
 						if (xButton != null) {
 								xButton.anchoredPosition = new Vector2(xButton.anchoredPosition.x, xPosition);
 						}
+						yButton = null;
 				} else if (pos == "y") {
 						yButton = null;
 				}
