@@ -66,7 +66,8 @@ namespace Galrazo.Example
 			Player = Register("Player", Example.Build.Obj("Player", null, new Vector3(0, Radius + 1, 0),
 				typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animation), typeof(AudioSource), typeof(GravityBody),
 				typeof(Health), typeof(StatusEffect), typeof(PlayerAnimationController), typeof(PlayerController),
-				typeof(PlayerKnockback), typeof(HealTurret), typeof(CreatePortal), typeof(RefundTurret), typeof(ExitLevelScript)));
+				typeof(PlayerKnockback), typeof(HealTurret), typeof(CreatePortal), typeof(RefundTurret), typeof(ExitLevelScript),
+				typeof(Teleportable)));
 			Player.tag = "Player";
 			Player.GetComponent<CapsuleCollider>().center = new Vector3(0, 0.4f, 0);
 			Player.GetComponent<AudioSource>().clip = Clip("run");
