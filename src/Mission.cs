@@ -14,10 +14,11 @@ public class Mission : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Takeoff is called every frame once no objectives remain, even before any registered.
+        // Takeoff is called once, when no objectives remain; the mission then stops updating.
         if (objectives.Keys.Count == 0)
         {
             GameManager.Instance.ObjectManager.Get("Ship").GetComponent<TakeOff>().Takeoff();
+            enabled = false;
         }
     }
 

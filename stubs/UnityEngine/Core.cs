@@ -855,6 +855,7 @@ namespace UnityEngine
 			Input.keysHeld.Clear(); Input.axes.Clear(); Input.padAxes.Clear(); Input.mousePosition = Vector3.zero;
 			Input.BeginFrame(); Input.BeginFrame();
 			Time.timeScale = 1f; Time.time = 0f;
+			Random.Reseed();
 			Errors.Clear(); QuitRequested = false;
 		}
 

@@ -525,7 +525,8 @@ namespace UnityEngine
     // Seeded the same every run, so runs repeat.
     public static class Random
     {
-        static readonly System.Random rng = new System.Random(12345);
+        static System.Random rng = new System.Random(12345);
+        internal static void Reseed() { rng = new System.Random(12345); }
 
         // 0..1, both inclusive.
         public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }
