@@ -10,7 +10,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -49,7 +48,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static void Destroy(Object obj, float t = 0f) { if (!IsNull(obj)) Engine.destroyQueue.Add(obj); }
+		public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.destroyQueue.Add(obj); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -59,7 +58,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -133,9 +131,7 @@ namespace UnityEngine
 			});
 		}
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren<Component>().FirstOrDefault(type.IsInstanceOfType); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var found = new List<T>();
@@ -239,16 +235,11 @@ namespace UnityEngine
 				Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public static void print(object message) { Debug.Log(message); }
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.time + time }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(p => p.owner == this && p.method == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			var co = new Coroutine { owner = this, routine = routine };
@@ -260,13 +251,9 @@ namespace UnityEngine
 			object result = Engine.Invoke(this, methodName, value);
 			return result is IEnumerator e ? StartCoroutine(e) : null;
 		}
-		public void StopCoroutine(string methodName) { Engine.coroutines.RemoveAll(c => c.owner == this); }
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
-	public class YieldInstruction { }
-	public class Coroutine : YieldInstruction { internal MonoBehaviour owner; internal IEnumerator routine; internal float wakeAt; }
-	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+	public class Coroutine { internal MonoBehaviour owner; internal IEnumerator routine; }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -290,8 +277,6 @@ namespace UnityEngine
 			if (!was && now) Engine.Activated(gameObject);
 		}
 		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public Transform Find(string name)
 		{
@@ -303,8 +288,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
 		public Vector3 position
 		{
@@ -336,30 +319,7 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -373,7 +333,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public static Camera main
 		{
 			get
@@ -394,14 +353,6 @@ namespace UnityEngine
 			float y = (position.y / Screen.height * 2f - 1f) * tan;
 			return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1f));
 		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float x = local.z == 0 ? 0 : local.x / (local.z * tan * aspect);
-			float y = local.z == 0 ? 0 : local.y / (local.z * tan);
-			return new Vector3((x + 1f) * 0.5f * Screen.width, (y + 1f) * 0.5f * Screen.height, local.z);
-		}
 	}
 
 	public static class Screen
@@ -409,7 +360,6 @@ namespace UnityEngine
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
 		public static bool showCursor = true;
-		public static bool lockCursor;
 	}
 
 	public static class Time
@@ -418,8 +368,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float deltaTime { get { return 0.02f * timeScale; } }
 		public static float time { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Debug
@@ -433,13 +381,11 @@ namespace UnityEngine
 		}
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
 	}
 
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isEditor { get { return false; } }
 		public static void LoadLevel(string name)
 		{
 			if (Engine.inFrame) Engine.pendingLevel = name;
@@ -451,12 +397,7 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Terrain", "Bullet", "Enemy" };
-		public int value;
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
 		public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-		public static int GetMask(params string[] layerNames) { return layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l); }
 	}
 
 	public enum KeyCode
@@ -485,12 +426,9 @@ namespace UnityEngine
 			padDown = padNext; padNext = new HashSet<string>();
 		}
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key) || keysHeld.Contains(key); }
 		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
-		public static bool GetButton(string buttonName) { return buttonsDown.Contains(buttonName); }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButton(int button) { KeyCode key = KeyCode.Mouse0 + button; return keysDown.Contains(key) || keysHeld.Contains(key); }
 
 		// The gamepad, as the XCI stand-in reads it; names are XboxButton, XboxDPad and XboxAxis members.
 		public static bool GetPadButtonDown(string buttonName) { return padDown.Contains(buttonName); }
@@ -760,7 +698,6 @@ namespace UnityEngine
 			try
 			{
 				if (!co.routine.MoveNext()) return false;
-				co.wakeAt = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0f;
 				return true;
 			}
 			catch (Exception e) { Report(e); return false; }
@@ -781,7 +718,6 @@ namespace UnityEngine
 			}
 			ForEachBehaviour(b => { if (b.started) Call(b, "Update", null); });
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += 0.02f;
 			foreach (Pending p in invokes.ToArray())
 			{
 				if (p.due > Time.time + 1e-5f || !invokes.Contains(p)) continue;
@@ -789,7 +725,7 @@ namespace UnityEngine
 				if (!p.owner.IsDead) Invoke(p.owner, p.method, null);
 			}
 			foreach (Coroutine co in coroutines.ToArray())
-				if (co.wakeAt <= Time.time + 1e-5f && coroutines.Contains(co) && !Step(co)) coroutines.Remove(co);
+				if (coroutines.Contains(co) && !Step(co)) coroutines.Remove(co);
 			ForEachBehaviour(b => { if (b.started) Call(b, "LateUpdate", null); });
 			ForEachBehaviour(b => { if (b.started && b.GetComponent<Camera>() is Camera cam && cam.enabled) Call(b, "OnRenderImage", null); });
 			ForEachBehaviour(b => Call(b, "OnGUI", null));
@@ -799,7 +735,6 @@ namespace UnityEngine
 				destroyQueue.Clear();
 				foreach (Object o in queue) DestroyNow(o);
 			}
-			Time.frameCount++;
 			inFrame = false;
 			if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; Load(level); }
 		}

@@ -1,5 +1,5 @@
 // Stands in for Unity's physics (Collider, SphereCollider, CapsuleCollider, BoxCollider, Rigidbody, Physics,
-// RaycastHit, Collision, ContactPoint, ForceMode, RigidbodyConstraints): simple shapes, no physics engine.
+// RaycastHit, Collision, ContactPoint, ForceMode): simple shapes, no physics engine.
 // Rigidbodies integrate forces, drag and velocity, are pushed out of solid colliders, and each step sends
 // collision and trigger enter/stay/exit messages to both sides.
 using System;
@@ -9,40 +9,11 @@ namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
-    [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-    }
-
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 c, h;
-                Quaternion q;
-                if (Box(out c, out q, out h))
-                {
-                    Vector3 x = q * new Vector3(h.x, 0, 0), y = q * new Vector3(0, h.y, 0), z = q * new Vector3(0, 0, h.z);
-                    Vector3 e = new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x),
-                        Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y), Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z));
-                    return new Bounds(c, e * 2);
-                }
-                Vector3 a, b;
-                float r;
-                Segment(out a, out b, out r);
-                Vector3 size = new Vector3(Mathf.Abs(a.x - b.x), Mathf.Abs(a.y - b.y), Mathf.Abs(a.z - b.z));
-                return new Bounds((a + b) * 0.5f, size + new Vector3(r, r, r) * 2);
-            }
-        }
 
         // The point of the collider nearest to position (position itself when inside).
         public Vector3 ClosestPoint(Vector3 position)
@@ -132,32 +103,19 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         // Motion state is not serialized, so a clone starts at rest.
-        [NonSerialized] Vector3 v, w, forces, movePosition;
-        [NonSerialized] Quaternion moveRotation;
-        [NonSerialized] bool hasMovePosition, hasMoveRotation;
+        [NonSerialized] Vector3 v, forces, movePosition;
+        [NonSerialized] bool hasMovePosition;
         [NonSerialized] internal Vector3 stepVelocity;
 
         public Vector3 velocity { get { return v; } set { v = value; } }
-        public Vector3 angularVelocity { get { return w; } set { w = value; } }
         public float mass { get; set; } = 1;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public RigidbodyConstraints constraints { get; set; }
-
-        public bool freezeRotation
-        {
-            get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-            set
-            {
-                if (value) constraints |= RigidbodyConstraints.FreezeRotation;
-                else constraints &= ~RigidbodyConstraints.FreezeRotation;
-            }
-        }
+        // Rotation is left to the scripts; nothing here turns a body.
+        public bool freezeRotation { get; set; }
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
         // Force and Acceleration act over the next step; Impulse and VelocityChange change the velocity now.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -179,17 +137,10 @@ namespace UnityEngine
             hasMovePosition = true;
         }
 
-        public void MoveRotation(Quaternion rot)
-        {
-            moveRotation = rot;
-            hasMoveRotation = true;
-        }
-
         internal void Step(float dt)
         {
             if (hasMovePosition) transform.position = movePosition;
-            if (hasMoveRotation) transform.rotation = moveRotation;
-            hasMovePosition = hasMoveRotation = false;
+            hasMovePosition = false;
             if (isKinematic)
             {
                 forces = Vector3.zero;
@@ -199,18 +150,8 @@ namespace UnityEngine
             v += forces * dt;
             forces = Vector3.zero;
             v *= Mathf.Clamp01(1 - drag * dt);
-            w *= Mathf.Clamp01(1 - angularDrag * dt);
-            RigidbodyConstraints c = constraints;
-            if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-            if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
-            if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
-            if ((c & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0;
-            if ((c & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
-            if ((c & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
             stepVelocity = v;
             transform.position += v * dt;
-            if (w.sqrMagnitude > 1e-12f)
-                transform.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w.normalized) * transform.rotation;
         }
     }
 
@@ -239,7 +180,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public Collider thisCollider { get; set; }
         public Collider otherCollider { get; set; }
-        public float separation { get; set; }
     }
 
     // What a receiver learns about the other side of a collision.
@@ -267,8 +207,6 @@ namespace UnityEngine
         {
             ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
         }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored[layer1, layer2]; }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo,
             float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -558,25 +496,22 @@ namespace UnityEngine
             foreach (Collider c in live) owner[c] = c.attachedRigidbody;
 
             // Push each moving body out of the solid colliders it entered.
-            foreach (Rigidbody rb in bodies)
+            foreach (Collider mine in live)
             {
-                if (rb.isKinematic) continue;
-                foreach (Collider mine in live)
+                Rigidbody rb = owner[mine];
+                if (rb == null || rb.isKinematic || mine.isTrigger) continue;
+                foreach (Collider other in live)
                 {
-                    if (mine.isTrigger || !ReferenceEquals(owner[mine], rb)) continue;
-                    foreach (Collider other in live)
-                    {
-                        Rigidbody ob = owner[other];
-                        if (other.isTrigger || ReferenceEquals(ob, rb) || Ignored(mine, other) || !Near(mine, other, 0)) continue;
-                        Vector3 n, p;
-                        float depth;
-                        Penetration(mine, other, out n, out depth, out p);
-                        if (depth <= 0) continue;
-                        if (ob != null && !ob.isKinematic) depth *= 0.5f;
-                        rb.transform.position += n * depth;
-                        float into = Vector3.Dot(rb.velocity, n);
-                        if (into < 0) rb.velocity -= n * into;
-                    }
+                    Rigidbody ob = owner[other];
+                    if (other.isTrigger || ReferenceEquals(ob, rb) || Ignored(mine, other) || !Near(mine, other, 0)) continue;
+                    Vector3 n, p;
+                    float depth;
+                    Penetration(mine, other, out n, out depth, out p);
+                    if (depth <= 0) continue;
+                    if (ob != null && !ob.isKinematic) depth *= 0.5f;
+                    rb.transform.position += n * depth;
+                    float into = Vector3.Dot(rb.velocity, n);
+                    if (into < 0) rb.velocity -= n * into;
                 }
             }
 
@@ -627,15 +562,9 @@ namespace UnityEngine
         // normal points from b toward a.
         static void Collide(Collider a, Collider b, string stage, Vector3 normal, Vector3 point)
         {
-            if (a == null || b == null)
-            {
-                // A side that is gone gets nothing; the other side still learns of the exit.
-                if (a != null) Send(a, "OnCollision" + stage, Describe(a, b, normal, point));
-                else if (b != null) Send(b, "OnCollision" + stage, Describe(b, a, -normal, point));
-                return;
-            }
-            Send(a, "OnCollision" + stage, Describe(a, b, normal, point));
-            Send(b, "OnCollision" + stage, Describe(b, a, -normal, point));
+            // A side that is gone gets nothing; the other side still learns of the exit.
+            if (a != null) Send(a, "OnCollision" + stage, Describe(a, b, normal, point));
+            if (b != null) Send(b, "OnCollision" + stage, Describe(b, a, -normal, point));
         }
 
         static Collision Describe(Collider self, Collider other, Vector3 normal, Vector3 point)
