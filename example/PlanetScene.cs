@@ -70,6 +70,9 @@ namespace Galrazo.Example
 				typeof(Teleportable)));
 			Player.tag = "Player";
 			Player.GetComponent<CapsuleCollider>().center = new Vector3(0, 0.4f, 0);
+			// Drag holds the run speed that the air adds each step to 7 units/s, below this small
+			// planet's orbit speed (about 10), so a jump with forward held comes down again.
+			Player.GetComponent<Rigidbody>().drag = 1f;
 			Player.GetComponent<AudioSource>().clip = Clip("run");
 			Player.GetComponent<AudioSource>().loop = true;
 			Health health = Player.GetComponent<Health>();

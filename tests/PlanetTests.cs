@@ -36,12 +36,25 @@ namespace Galrazo.Tests
 			Assert.Equal(Standing, player.transform.position.magnitude, 1);
 			Upright(player);
 
-			Run("button Jump", "frames 8");
+			// A running jump, released: it lands and then stands still.
+			Run("axis Vertical 1", "frames 10", "button Jump", "frames 1", "axis Vertical 0", "frames 7");
 			Assert.True(player.transform.position.magnitude > Standing + 0.3f);
 			Run("frames 60");
 			Assert.Equal(Standing, player.transform.position.magnitude, 1);
 			Assert.True(player.GetComponent<GravityBody>().grounded);
 			Upright(player);
+			Vector3 landed = player.transform.position;
+			Run("frames 50");
+			Assert.True((player.transform.position - landed).magnitude < 0.5f);
+
+			// Forward held through the jump: it comes down within 2 s and stops a second after letting go.
+			Run("axis Vertical 1", "button Jump", "frames 100");
+			Assert.Equal(Standing, player.transform.position.magnitude, 1);
+			Assert.True(player.GetComponent<GravityBody>().grounded);
+			Run("axis Vertical 0", "frames 50");
+			landed = player.transform.position;
+			Run("frames 50");
+			Assert.True((player.transform.position - landed).magnitude < 0.05f);
 			Assert.Empty(EngineHost.Errors);
 		}
 

@@ -18,7 +18,7 @@ namespace Galrazo.Tests
 		static GameObject TowerBySpawner()
 		{
 			Run("load FungiPlanet", "frames 2");
-			GameObject.Find("Player").transform.position = new Vector3(1f, 0.6f, 0f).normalized * 11f;
+			GameObject.Find("Player").transform.position = new Vector3(1f, 0.5f, 0f).normalized * 11f;
 			Run("frames 20", "key 3", "frames 2", "button Fire1", "frames 2");
 			return Object.FindObjectOfType<AutoTurretControl>().gameObject;
 		}

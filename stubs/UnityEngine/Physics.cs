@@ -511,7 +511,11 @@ namespace UnityEngine
                     if (ob != null && !ob.isKinematic) depth *= 0.5f;
                     rb.transform.position += n * depth;
                     float into = Vector3.Dot(rb.velocity, n);
-                    if (into < 0) rb.velocity -= n * into;
+                    if (into >= 0) continue;
+                    rb.velocity -= n * into;
+                    // Friction, as Unity's default material (0.6): the speed along the surface loses up
+                    // to 0.6 times the speed taken into it.
+                    rb.velocity -= Vector3.ClampMagnitude(Vector3.ProjectOnPlane(rb.velocity, n), -0.6f * into);
                 }
             }
 
