@@ -53,12 +53,18 @@ namespace Galrazo.Tests
 			Assert.Null(GameObject.Find("Player"));
 
 			// Suspended while mounted: it waits loaded for Fire1, then fires once per reload.
+			// The reload bar is full while loaded, empties on a shot and fills again.
 			int shots = Shots(turret);
+			Slider reload = Find<Slider>("TurretReloadSlider");
 			Run("frames 40");
 			Assert.Equal(shots, Shots(turret));
+			Assert.True(reload.maxValue > 0.3f && reload.value == reload.maxValue);
 			Run("button Fire1", "frames 1", "button Fire1", "frames 1");
 			Assert.Equal(shots + 1, Shots(turret));
-			Run("frames 30", "button Fire1", "frames 1");
+			Assert.True(reload.value < 0.1f);
+			Run("frames 10");
+			Assert.True(reload.value > 0.15f && reload.value < reload.maxValue);
+			Run("frames 20", "button Fire1", "frames 1");
 			Assert.Equal(shots + 2, Shots(turret));
 			Assert.True(turret.GetComponent<LineRenderer>().positionCount > 0);
 			Assert.NotEqual(markerStart, marker.transform.position);

@@ -160,6 +160,11 @@ namespace Galrazo.Controllers
                     EnableBoost();
                 }
                 state.Update();
+
+                // The reload bar fills as the mounted turret loads.
+                UnityEngine.UI.Slider reloadSlider = GameManager.Instance.ObjectManager.Get("TurretReloadSlider").GetComponent<UnityEngine.UI.Slider>();
+                reloadSlider.maxValue = reloadController.ReloadTime;
+                reloadSlider.value = reloadController.LoadingTime;
             }
         }
 
