@@ -16,12 +16,14 @@ public class AOEStatus : MonoBehaviour
     public float range = 5;
     public Galrazo.EventSystem.Combat.Buff debuff;
     public bool IsEnabled;
+    private List<string> effects;
 
     /// <summary>
     /// Only one debuff is kept; with several known effects, the last one in the list wins.
     /// </summary>
     public void SetBuff(List<string> effects)
     {
+        this.effects = effects;
         foreach (string effect in effects)
         {
             switch(effect)
@@ -62,7 +64,8 @@ public class AOEStatus : MonoBehaviour
                         Debug.LogWarning("Tried to Add buff/debuff to: " + element.gameObject + " but the object was missing a StatusEffect component");
                         continue;
                     }
-						// The same debuff instance is handed to every target.
+						// Each target gets a debuff of its own, of the kind SetBuff chose.
+						SetBuff(effects);
 						element.gameObject.GetComponentInParent<StatusEffect>().AddBuff(debuff);
                 }
             }

@@ -248,17 +248,24 @@ namespace Galrazo.Tests
 			Shoot(weakSpot - target.transform.forward * 1.5f, weakSpot, 2f);
 			Assert.Equal(health.MaxHealth - 2f - 3 * 2f, health.CurrentHealth);
 
-			// A slow shot spreads the last debuff it names round the hit; the enemy hit takes all its effects.
-			Shoot(front, at, 0f, "slow", "poison");
-			Assert.Contains(near.GetComponent<StatusEffect>().buffs, b => b is PoisonDebuff);
+			// A slow shot spreads the last debuff it names round the hit, one to each enemy; the enemy hit takes all its effects.
+			Shoot(front, at, 0f, "slow", "betrayal");
+			Assert.Contains(near.GetComponent<StatusEffect>().buffs, b => b is BetrayalDebuff);
 			Assert.DoesNotContain(near.GetComponent<StatusEffect>().buffs, b => b is SlowDebuff);
 			Assert.Contains(target.GetComponent<StatusEffect>().buffs, b => b is SlowDebuff);
+			Assert.Equal(AIClass.Betrayer, target.AIClass);
+			Assert.Equal(AIClass.Betrayer, near.AIClass);
 
 			// A rocket knocks the enemies round the hit away and hurts them.
 			float before = Vector3.Distance(near.transform.position, at);
 			Shoot(front, at, 1f, "rocket");
 			Assert.True(Vector3.Distance(near.transform.position, at) > before + 0.5f);
 			Assert.True(nearHealth.CurrentHealth < nearHealth.MaxHealth);
+
+			// Ten seconds after the slow shot both are brawlers again.
+			Run("frames 480");
+			Assert.Equal(AIClass.Brawler, target.AIClass);
+			Assert.Equal(AIClass.Brawler, near.AIClass);
 			Assert.Empty(EngineHost.Errors);
 		}
 
@@ -303,6 +310,17 @@ namespace Galrazo.Tests
 			Assert.Equal(50f, player.CurrentHealth);
 			Run("frames 60");
 			Assert.Equal(health.MaxHealth - 3f, health.CurrentHealth);
+
+			// Dead while slowed, feared and betrayed, it comes back from the pool as a scout at its own speed.
+			effects.AddBuff(new SlowDebuff(10, 1));
+			effects.AddBuff(new FearDebuff(10, 1));
+			effects.AddBuff(new BetrayalDebuff(10, 1));
+			Run("frames 1");
+			health.CurrentHealth = 0f;
+			Run("frames 60");
+			Assert.Same(scout, Spawn(AIClass.Scout));
+			Assert.Equal(speed, scout.speed);
+			Assert.Equal(AIClass.Scout, scout.AIClass);
 			Assert.Empty(EngineHost.Errors);
 		}
 	}

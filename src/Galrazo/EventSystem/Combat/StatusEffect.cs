@@ -33,6 +33,11 @@ namespace Galrazo.EventSystem.Combat
 		/// </summary>
 		public void OnSpawned() {
 			GameManager.Instance.BuffManager.DeRegister(gameObject);
+			// BuffManager starts a buff on its first pass, after which its timer has run.
+			foreach(Buff buff in buffs) {
+				if (buff.timer > 0)
+					buff.End(gameObject);
+			}
 			buffs.Clear();
 			
 			if(particles != null) {
