@@ -287,8 +287,7 @@ namespace Galrazo.Example
 			shipDialog.disableInput = true;
 			TakeOff takeOff = worldShip != null ? worldShip.GetComponent<TakeOff>() : null;
 			Tree(shipDialog, Frame("The ship is still too damaged to fly. Defend it!", Button("OK", -1)));
-			Tree(shipDialog, Frame("Repairs are done. Take off?", Button("Take off", -1, takeOff, "Takeoff"),
-				Button("Not yet", -1, null, "", DialogButton.Button.B)));
+			Tree(shipDialog, Frame("Repairs are done. Take off?", Button("Take off", -1, takeOff, "Takeoff")));
 			ship.GetComponent<DialogTrigger>().triggerTags.Add("Player");
 			SphereCollider area = ship.AddComponent<SphereCollider>();
 			area.isTrigger = true;
