@@ -37,6 +37,17 @@ namespace Galrazo.Tests
 			Health enemy = GameObject.FindGameObjectWithTag("Enemy").GetComponent<Health>();
 			Assert.True(Shots(turret) > 0);
 			Assert.True(enemy.CurrentHealth < enemy.MaxHealth);
+
+			// By the enemy base it fires several times as many shots as the "Bullets" pool holds, and
+			// the reused bullets still fly and hit: the field goes down, then the base.
+			Run("load FungiPlanet", "frames 2");
+			GameObject field = GameObject.Find("ForceField");
+			Transform player = GameObject.Find("Player").transform;
+			player.position = new Vector3(0.7f, -9.82f, 3.93f);
+			player.rotation = Quaternion.Euler(356.25f, 90.816f, 158.185f);
+			Run("frames 20", "key 3", "frames 2", "button Fire1", "frames 360");
+			Assert.False(field.activeSelf);
+			Assert.True(GameObject.Find("EnemyBase") == null);
 			Assert.Empty(EngineHost.Errors);
 		}
 

@@ -224,6 +224,7 @@ namespace UnityEngine
 	{
 		bool _enabled = true;
 		[NonSerialized] internal bool awoken, started;
+		[NonSerialized] internal int enabledIn;
 		public bool enabled
 		{
 			get { return _enabled; }
@@ -526,6 +527,7 @@ namespace UnityEngine
 		internal static bool inFrame;
 		internal static string pendingLevel;
 		static float fixedTime;
+		static int pass;
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 
 		internal static void Attach(GameObject go, Component c)
@@ -566,6 +568,7 @@ namespace UnityEngine
 
 		internal static bool Call(Component c, string name, object arg)
 		{
+			if (name == "OnEnable") ((Behaviour)c).enabledIn = pass;
 			if (!(c is MonoBehaviour) || Find(c.GetType(), name).Length == 0) return false;
 			Invoke(c, name, arg);
 			return true;
@@ -682,13 +685,15 @@ namespace UnityEngine
 			return go;
 		}
 
+		// A behaviour enabled or activated during a pass is first called in the next one, as in Unity.
 		static void ForEachBehaviour(Action<MonoBehaviour> action)
 		{
+			int now = ++pass;
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (!go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour b && b.awoken && b.enabled && !c.IsDead && go.activeInHierarchy) action(b);
+					if (c is MonoBehaviour b && b.awoken && b.enabled && !c.IsDead && go.activeInHierarchy && b.enabledIn != now) action(b);
 			}
 		}
 
