@@ -80,6 +80,11 @@ namespace Galrazo.Tests
 			Assert.True(turret.GetComponent<LineRenderer>().positionCount > 0);
 			Assert.NotEqual(markerStart, marker.transform.position);
 
+			// Mounted and not firing, the boost comes ready once and halves the reload time once.
+			float reloadTime = reload.maxValue;
+			Run("frames 320");
+			Assert.Equal(reloadTime / 2, reload.maxValue);
+
 			Run("button Enter Tower", "frames 30");
 			Assert.Equal(CameraView.THIRD_PERSON, camera.view);
 			Assert.False(GameManager.Instance.ObjectManager.Get("TurretReloadBar").activeSelf);

@@ -140,13 +140,13 @@ namespace Galrazo.Controllers
             if(state is TowerStates.ManualState)
             {
                 // The boost clock only advances while it is triggered, and the cooldown only while
-                // it is not.
+                // no boost is ready.
                 if (boostEnabled && triggerBoost)
                 {
                     boostTimer += Time.deltaTime;
                     Shoot();
                 }
-                else
+                else if (!boostEnabled)
                 {
                     coolDownTimer += Time.deltaTime;
                 }
