@@ -203,6 +203,12 @@ namespace Galrazo.Tests
 			boss.GetComponent<Health>().CurrentHealth = 250f;
 			Run("frames 1");
 			Assert.True(Attacking(prey));
+
+			// A brawler again, the betrayer goes for the threat in its range at once.
+			Place(player, betrayer.transform.position + betrayer.transform.forward * 3f);
+			betrayer.AIClass = AIClass.Brawler;
+			Run("frames 1");
+			Assert.False(betrayer.genericPathing);
 			Assert.Empty(EngineHost.Errors);
 		}
 

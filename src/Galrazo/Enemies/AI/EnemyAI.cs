@@ -95,7 +95,7 @@ namespace Galrazo.Enemies.AI
 			}
 
 			// AIClass can be changed from outside (changeAllegiance sets it), so the behaviour is
-			// rebuilt here, from a fresh instance each time.
+			// rebuilt and started here, from a fresh instance each time.
 			if(this.AIClass!=_aiClass)
 			{
 				_aiClass = this.AIClass;
@@ -117,6 +117,7 @@ namespace Galrazo.Enemies.AI
 						behavior = new Behavior.BetrayalBehavior(this);
 						break;
 				}
+				behavior.onStart();
 
 			}
 			behavior.onUpdate();
