@@ -296,6 +296,8 @@ namespace Galrazo.Tests
 			Assert.Equal(AIClass.Betrayer, scout.AIClass);
 			player.CurrentHealth = 50f;
 			Assert.Equal(player.MaxHealth, player.CurrentHealth);
+			player.CurrentHealth = -5f;
+			Assert.False(player.IsDead);
 			// Feared, the player runs away from where it is steered.
 			Vector3 start = player.transform.position, ahead = GameObject.Find("Camera").transform.forward;
 			Run("axis Vertical 1", "frames 10", "axis Vertical 0");

@@ -17,8 +17,8 @@ namespace Galrazo.EventSystem.Combat
         public float CurrentHealth {
             get { return currentHealth; }
 			// Kill runs before the new value is stored, so Death scripts still see the previous
-			// health. Once dead, later drops to zero do not fire Death again.
-			set { if(value <= 0 && !IsDead) Kill();
+			// health. Once dead, or while invulnerable, drops to zero do not fire Death.
+			set { if(value <= 0 && !IsDead && !isInvulnerable) Kill();
 				// While invulnerable, every assignment refills health. Values above max are
 				// clamped, so with max 100, setting 150 stores 100.
 				if(value > maxHealth || isInvulnerable)
