@@ -67,7 +67,19 @@ namespace Galrazo.Tests
 			Run("frames 50");
 			Assert.False(enemy.activeSelf);
 			Assert.False(bullet.activeSelf);
+
+			// Taken from the pool again, it shows no explosion before it is fired.
+			Enables explosion = bullet.transform.Find("CFX_Explosion").gameObject.AddComponent<Enables>();
+			Assert.Same(bullet, PoolManager.Pools["Bullets"].Spawn(PlanetScene.Bullet, from, Quaternion.identity).gameObject);
+			Assert.Equal(0, explosion.count);
 			Assert.Empty(EngineHost.Errors);
+		}
+
+		/// <summary>Counts its object's activations.</summary>
+		class Enables : MonoBehaviour
+		{
+			public int count;
+			void OnEnable() { count++; }
 		}
 
 		[Fact]

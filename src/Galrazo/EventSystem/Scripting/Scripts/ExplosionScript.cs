@@ -7,8 +7,8 @@ using Galrazo.Physics;
 namespace Galrazo.EventSystem.Scripting.Scripts
 {
 	/// <summary>
-	/// Plays the configured explosion effects when the object is enabled, and OnSpawned restores it
-	/// for pool reuse.
+	/// Plays the configured explosion effects when the object is enabled, and OnDespawned and
+	/// OnSpawned restore it for pool reuse.
 	/// </summary>
 	[RequireComponent(typeof(AudioSource))]
 	public class ExplosionScript : ScriptBehaviour
@@ -43,6 +43,15 @@ namespace Galrazo.EventSystem.Scripting.Scripts
 				// this object is despawned.
 				AudioSource.PlayClipAtPoint(audio.clip, transform.position, 0.3f);
 			}
+		}
+
+		/// <summary>
+		/// The pool reactivates an instance before OnSpawned, so it is restored already as it goes
+		/// back; else the last explosion would play again at the spawn point.
+		/// </summary>
+		public void OnDespawned()
+		{
+			OnSpawned();
 		}
 
 		public void OnSpawned()
