@@ -45,6 +45,7 @@ public class PlayerAnimationController : MonoBehaviour
 
     private Vector3 moveDirection = new Vector3();
     private bool jumpStarted = false;
+    private bool jumpPressed = false;
     private Vector3 jumpVelocity = new Vector3();
 
     private AudioSource audioSource;
@@ -66,6 +67,16 @@ public class PlayerAnimationController : MonoBehaviour
         rb.useGravity = false;
 
         audioSource = gameObject.GetComponent<AudioSource>();
+    }
+
+    // A button is down for one frame, and a frame may run no physics step or several, so the
+    // press is kept here for the next step; none is kept while time is stopped.
+    void Update()
+    {
+        if (Time.timeScale > 0 && (Input.GetButtonDown("Jump") || XboxCtrlrInput.XCI.GetButtonDown(XboxCtrlrInput.XboxButton.RightStick)))
+        {
+            jumpPressed = true;
+        }
     }
 
     // This integrates player directional input, movement speed, and direciton in the environment
@@ -148,7 +159,7 @@ public class PlayerAnimationController : MonoBehaviour
         
         if (inputEnabled)
         {
-            if (Input.GetButtonDown("Jump") || XboxCtrlrInput.XCI.GetButtonDown(XboxCtrlrInput.XboxButton.RightStick))
+            if (jumpPressed)
             {
                 if (currentBaseState != jumpState)
                 {
@@ -171,6 +182,7 @@ public class PlayerAnimationController : MonoBehaviour
                 }
             }
         }
+        jumpPressed = false;
 
         if (currentBaseState == runState)
         {

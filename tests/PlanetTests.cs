@@ -37,7 +37,7 @@ namespace Galrazo.Tests
 			Upright(player);
 
 			// A running jump, released: it lands and then stands still.
-			Run("axis Vertical 1", "frames 10", "button Jump", "frames 1", "axis Vertical 0", "frames 7");
+			Run("axis Vertical 1", "frames 10", "button Jump", "frames 2", "axis Vertical 0", "frames 7");
 			Assert.True(player.transform.position.magnitude > Standing + 0.3f);
 			Run("frames 60");
 			Assert.Equal(Standing, player.transform.position.magnitude, 1);
