@@ -268,8 +268,14 @@ namespace Galrazo.Tests
 			Assert.True(Vector3.Distance(near.transform.position, at) > before + 0.5f);
 			Assert.True(nearHealth.CurrentHealth < nearHealth.MaxHealth);
 
+			// Plain shots on the bullets the pool gives back carry none of those effects to the enemy beside the hit.
+			float nearBefore = nearHealth.CurrentHealth;
+			Run("frames 60");
+			for (int i = 0; i < 4; i++) Shoot(front, at, 1f);
+			Assert.Equal(nearBefore, nearHealth.CurrentHealth);
+
 			// Ten seconds after the slow shot both are brawlers again.
-			Run("frames 480");
+			Run("frames 360");
 			Assert.Equal(AIClass.Brawler, target.AIClass);
 			Assert.Equal(AIClass.Brawler, near.AIClass);
 			Assert.Empty(EngineHost.Errors);

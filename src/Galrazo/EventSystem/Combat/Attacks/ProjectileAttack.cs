@@ -41,7 +41,10 @@ namespace Galrazo.EventSystem.Combat.Attacks
 			{
 				Effects = effects;
 				// "rocket" enables knockback, and "slow" enables the area debuff, which then uses
-				// every known effect in the list.
+				// every known effect in the list. A pooled bullet comes back with both as its last
+				// shot left them, so they start off.
+				this.GetComponent<Knockback>().IsEnabled = false;
+				this.GetComponent<AOEStatus>().IsEnabled = false;
 				if (effects.Contains("rocket"))
 				{
 					this.GetComponent<Knockback>().IsEnabled = true;
