@@ -46,9 +46,7 @@ namespace Galrazo.EventSystem.Combat.Debuffs
 		public void End(GameObject gameObject) {
 			if(ai != null) {
 				gameObject.GetComponent<EnemyAI>().speed *= 1 / slow;
-			}
-
-			if(pac != null) {
+			} else if(pac != null) {
 				pac.animSpeed *= 1 / slow;
 				pac.forwardSpeed *= 1 / slow;
 				pac.rotateSpeed *= 1 / slow;
