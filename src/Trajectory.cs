@@ -94,7 +94,7 @@ public class Trajectory : MonoBehaviour {
 										bullet.transform.forward = respawnPoint.transform.forward;
 										simulatePath(bullet, respawnPoint, Helpers.GetForceBasedOnRange(turret.Range));
 								}
-								targetingObject.transform.LookAt(transform);
+								target.transform.LookAt(transform);
 						}else {
 								// The marker is hidden and the line cleared whenever this turret
 								// is not mounted.

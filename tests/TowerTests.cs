@@ -79,6 +79,7 @@ namespace Galrazo.Tests
 			Assert.Equal(shots + 2, Shots(turret));
 			Assert.True(turret.GetComponent<LineRenderer>().positionCount > 0);
 			Assert.NotEqual(markerStart, marker.transform.position);
+			Assert.InRange(Vector3.Angle(marker.transform.forward, turret.transform.position - marker.transform.position), 0f, 1f);
 
 			// Mounted and not firing, the boost comes ready once and halves the reload time once.
 			float reloadTime = reload.maxValue;
