@@ -140,7 +140,7 @@ public class Trajectory : MonoBehaviour {
 								// stop the arc but do not move the marker.
 								if (hit.collider.gameObject.layer != LayerMask.NameToLayer("Bullet"))
 								{
-									target.transform.position = segments[i - 1];
+									target.transform.position = hit.point;
 								}
 
 								// Set us at the hit position so the LineRenderer stops at that location

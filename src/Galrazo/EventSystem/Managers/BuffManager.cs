@@ -80,7 +80,7 @@ namespace Galrazo.EventSystem.Managers
                 }
                 if (se.buffs.Count == 0)
                 {
-                    statusEffects.Remove(se.GetInstanceID()); 
+                    statusEffects.Remove(se.gameObject.GetInstanceID()); 
                 }
                 
             }

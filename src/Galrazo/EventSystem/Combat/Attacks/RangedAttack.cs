@@ -90,7 +90,7 @@ namespace Galrazo.EventSystem.Combat.Attacks
 					// Force is the unit direction to the target scaled by twice range, e.g. range
 					// 10 gives 20.
 					Vector3 up = (pos - this.firingLocation.position).normalized*this.range*2f;
-					Transform bullet = PoolManager.Pools["Bullets"].Spawn(this.projectile, this.firingLocation.position, Quaternion.Euler(up));
+					Transform bullet = PoolManager.Pools["Bullets"].Spawn(this.projectile, this.firingLocation.position, Quaternion.LookRotation(up));
 					Debug.DrawRay(this.firingLocation.position, up);
 					// The bullet shares the shooter's layer.
 					bullet.gameObject.layer = this.gameObject.layer;
