@@ -104,13 +104,12 @@ namespace Galrazo.Controllers
 
 			Vector3 pretendTarget = Vector3.ProjectOnPlane (targetPos - position, target.transform.up);
 			Vector3 pitchOffset = target.transform.position - pretendTarget - position;
-			// Pitch in degrees against the target's horizontal plane; 57.29578 is 180 divided by
-			// pi.
-			float deg = 57.29578f * Mathf.Atan2 (pitchOffset.magnitude, pretendTarget.magnitude);
+			// Pitch in degrees against the target's horizontal plane.
+			float deg = Mathf.Rad2Deg * Mathf.Atan2 (pitchOffset.magnitude, pretendTarget.magnitude);
 			Vector3 sign = Quaternion.Inverse (target.transform.rotation) * pitchOffset;
 			// Camera above the target, in the target's own frame, gives positive pitch.
-			int thing = sign.y >= 0 ? -1 : 1;
-			deg *= thing;
+			int pitchSign = sign.y >= 0 ? -1 : 1;
+			deg *= pitchSign;
 
 
 			// Pitch outside the limits is turned back to the nearest limit, and the position is
