@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class GUIController : MonoBehaviour {
 
     public GameObject abilitiesBar;
-    Component[] temp;
+    Component[] images;
 
     Color faded;
     Color original;
@@ -31,9 +31,9 @@ public class GUIController : MonoBehaviour {
     /// </summary>
     void InitializeAbilityGUI()
     {
-        temp = abilitiesBar.GetComponentsInChildren<Image>();
+        images = abilitiesBar.GetComponentsInChildren<Image>();
         // Any other Image under the bar is ignored, and an icon that is missing stays null.
-        foreach(Image img in temp)
+        foreach(Image img in images)
         {
             switch(img.name)
             {

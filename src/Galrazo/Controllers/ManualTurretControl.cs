@@ -54,10 +54,10 @@ namespace Galrazo.Controllers
             rangeMultiplier = 1;
             reloadMultiplier = 1;
 
-            GameObject temp = GameManager.Instance.ObjectManager.Get("BoostAudio");
-            if(temp != null)
+            GameObject boostAudioObject = GameManager.Instance.ObjectManager.Get("BoostAudio");
+            if(boostAudioObject != null)
             {
-                boostAudio = temp.GetComponent<AudioSource>();
+                boostAudio = boostAudioObject.GetComponent<AudioSource>();
             }
             turret = GetComponent<TowerTurret>();
             shootAudio = gameObject.GetComponent<AudioSource>();

@@ -39,8 +39,8 @@ namespace Galrazo.EventSystem.Towers
 				var gravity = Galrazo.Utility.PhysicsHelper.GetGravityUp(projectedPosition);
 				// The ray starts 5 units above the point and casts down against gravity. On a
 				// Terrain hit it snaps to the ground and uses the surface normal.
-				bool didntReallyHit = UnityEngine.Physics.Raycast(projectedPosition+gravity*5.0f, -gravity, out hit);
-				if (didntReallyHit && hit.collider.tag == "Terrain") {
+				bool didHit = UnityEngine.Physics.Raycast(projectedPosition+gravity*5.0f, -gravity, out hit);
+				if (didHit && hit.collider.tag == "Terrain") {
 					gravity = hit.normal;
 					projectedPosition = hit.point;
 				}

@@ -47,14 +47,14 @@ namespace Galrazo.Enemies.AI.Behavior
                 // every frame without an attack.
                 if (timeSinceRefresh >= refreshRate)
                 {
-                    GameObject tmp = aiCore.FindFriendly();
+                    GameObject candidate = aiCore.FindFriendly();
                     if (target == null)
                     {
-                        target = tmp;
+                        target = candidate;
                     }
                     else
                     {
-                        target = PhysicsHelper.GetCloserObject(aiCore.gameObject, target, tmp);
+                        target = PhysicsHelper.GetCloserObject(aiCore.gameObject, target, candidate);
                     }
                     if (target != null)
                     {

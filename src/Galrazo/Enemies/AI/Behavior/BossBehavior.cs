@@ -61,15 +61,15 @@ namespace Galrazo.Enemies.AI.Behavior
                 // frame without an attack.
                 if (timeSinceRefresh >= refreshRate)
                 {
-                    GameObject tmp = aiCore.FindTarget();
+                    GameObject candidate = aiCore.FindTarget();
                     if (target == null)
                     {
-                        target = tmp;
+                        target = candidate;
                     }
                     else
                     {
                         // The Player picked in onStart can be replaced by a closer candidate.
-                        target = PhysicsHelper.GetCloserObject(aiCore.gameObject, target, tmp);
+                        target = PhysicsHelper.GetCloserObject(aiCore.gameObject, target, candidate);
                     }
                     if (target != null)
                     {

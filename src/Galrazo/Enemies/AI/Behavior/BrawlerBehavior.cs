@@ -52,14 +52,14 @@ namespace Galrazo.Enemies.AI.Behavior
                 // frame without an attack.
                 if (timeSinceRefresh >= refreshRate)
                 {
-                    GameObject tmp = aiCore.FindTarget();
+                    GameObject candidate = aiCore.FindTarget();
                     if (target == null)
                     {
-                        target = tmp;
+                        target = candidate;
                     }
                     else
                     {
-                        target = PhysicsHelper.GetCloserObject(aiCore.gameObject, target, tmp);
+                        target = PhysicsHelper.GetCloserObject(aiCore.gameObject, target, candidate);
                     }
                     if (target != null)
                     {
