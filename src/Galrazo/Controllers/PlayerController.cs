@@ -89,7 +89,7 @@ namespace Galrazo.Controllers
         {
             // Mounting needs a tower with an AutoTurretControl somewhere below it; its parent must
             // have a Health component.
-            Tower tower = GameManager.Instance.TowerManager.ClosestTower(this.transform.position);;
+            Tower tower = GameManager.Instance.TowerManager.ClosestTower(this.transform.position);
             if (tower != null)
             {
                 AutoTurretControl towerInHand = tower.GetComponentInChildren<AutoTurretControl>();

@@ -131,7 +131,7 @@ namespace Galrazo.Enemies.AI
 				}
 
 				PathingNode next = currentPath.First();
-				Vector3 moveDirection = ((Component)next).transform.position - transform.position;
+				Vector3 moveDirection = next.transform.position - transform.position;
 				// A node counts as reached within 3 units, and the next node is steered to in the
 				// same step so no frame is spent standing still.
 				if(moveDirection.magnitude < 3)
@@ -142,7 +142,7 @@ namespace Galrazo.Enemies.AI
 						return;
 					}
 					next = currentPath.First();
-					moveDirection = ((Component)next).transform.position - transform.position;
+					moveDirection = next.transform.position - transform.position;
 				}
 
 				currentNode = next;
@@ -157,9 +157,9 @@ namespace Galrazo.Enemies.AI
 
 		void OnTriggerEnter(Collider col)
 		{
-			if (GameManager.Instance.AIManager.isThreat(((Component)col).tag))
+			if (GameManager.Instance.AIManager.isThreat(col.tag))
 			{
-				GameManager.Instance.AIManager.RegisterThreat(((Component)col).gameObject, currentNode);
+				GameManager.Instance.AIManager.RegisterThreat(col.gameObject, currentNode);
 			}
 			behavior.onTriggerEnter(col);
 		}
@@ -167,9 +167,9 @@ namespace Galrazo.Enemies.AI
 		void OnTriggerExit(Collider col)
 		{
 			// Leaving a trigger registers the threat the same way as entering it.
-			if (GameManager.Instance.AIManager.isThreat(((Component)col).tag))
+			if (GameManager.Instance.AIManager.isThreat(col.tag))
 			{
-				GameManager.Instance.AIManager.RegisterThreat(((Component)col).gameObject, currentNode);
+				GameManager.Instance.AIManager.RegisterThreat(col.gameObject, currentNode);
 			}
 			behavior.onTriggerExit(col);
 		}
@@ -189,17 +189,17 @@ namespace Galrazo.Enemies.AI
 
 		internal GameObject FindTarget()
 		{
-			IEnumerable<Collider> contacts = UnityEngine.Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isThreat(((Component)t).tag));
+			IEnumerable<Collider> contacts = UnityEngine.Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isThreat(t.tag));
 			GameObject close = null;
 			foreach (Collider collider in contacts)
 			{
 				if (close != null)
 				{
-					close = PhysicsHelper.GetCloserObject(this.gameObject, close, ((Component)collider).gameObject);
+					close = PhysicsHelper.GetCloserObject(this.gameObject, close, collider.gameObject);
 				}
 				else
 				{
-					close = ((Component)collider).gameObject;
+					close = collider.gameObject;
 				}
 			}
 			return close;
@@ -209,17 +209,17 @@ namespace Galrazo.Enemies.AI
 		{
 			// Excludes this enemy itself and its own child colliders so it never picks itself as
 			// the nearest friendly.
-			IEnumerable<Collider> contacts = UnityEngine.Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isFriendly(((Component)t).tag) && !((Component)t).transform.Equals(transform) && !Helpers.isChild(((Component)t).transform, transform));
+			IEnumerable<Collider> contacts = UnityEngine.Physics.OverlapSphere(transform.position, searchRange).Where(t => GameManager.Instance.AIManager.isFriendly(t.tag) && !t.transform.Equals(transform) && !Helpers.isChild(t.transform, transform));
 			GameObject close = null;
 			foreach (Collider collider in contacts)
 			{
 				if (close != null)
 				{
-					close = PhysicsHelper.GetCloserObject(this.gameObject, close, ((Component)collider).gameObject);
+					close = PhysicsHelper.GetCloserObject(this.gameObject, close, collider.gameObject);
 				}
 				else
 				{
-					close = ((Component)collider).gameObject;
+					close = collider.gameObject;
 				}
 			}
 			return close;

@@ -73,7 +73,7 @@ namespace Galrazo.EventSystem.Combat.Attacks
 			// This bullet is dead
 			if(this.gameObject.rigidbody.velocity.magnitude < 1.0f)
 			{
-				GameManager.Instance.ScriptManager.TriggerEvent(this.gameObject, global::Galrazo.EventSystem.Scripting.ScriptTrigger.Collision);
+				GameManager.Instance.ScriptManager.TriggerEvent(this.gameObject, ScriptTrigger.Collision);
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace Galrazo.EventSystem.Combat.Attacks
 			}
 
 			// The collision event fires on every contact, whether or not it damaged anything.
-			GameManager.Instance.ScriptManager.TriggerEvent(this.gameObject, global::Galrazo.EventSystem.Scripting.ScriptTrigger.Collision);
+			GameManager.Instance.ScriptManager.TriggerEvent(this.gameObject, ScriptTrigger.Collision);
         }
     }
 }
