@@ -126,7 +126,7 @@ public class PlayerAnimationController : MonoBehaviour
         {
             if (currentBaseState != jumpState)
             {
-                animation["run"].speed = animSpeed;
+                animation[runState].speed = animSpeed;
                 anim.CrossFade(runState);
                 currentBaseState = runState;
 
